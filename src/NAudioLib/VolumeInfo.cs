@@ -1,0 +1,5 @@
+public class VolumeInfo
+{
+    public uint Device { get; set; }
+    public float Volume { get; set; }
+}

@@ -1,0 +1,85 @@
+// Stand-in for NAudio.CoreAudioApi (Windows Core Audio endpoints), compiled on builds other than Windows.
+// The endpoints are read from the tab-separated file named by AUDIO_DEVICES_FILE, one per line:
+// endpoint id, data flow, state, master volume scalar (invariant culture), friendly name.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+
+namespace NAudio.CoreAudioApi;
+
+public enum DataFlow
+{
+    Capture
+}
+
+public enum DeviceState
+{
+    Active
+}
+
+public class MMDeviceEnumerator : IDisposable
+{
+    public List<MMDevice> EnumerateAudioEndPoints(DataFlow dataFlow, DeviceState stateMask)
+    {
+        return ReadEndpoints()
+            .Where(f => f[1] == dataFlow.ToString() && f[2] == stateMask.ToString())
+            .Select(f => new MMDevice(f[0], f[4]))
+            .ToList();
+    }
+
+    public void Dispose()
+    {
+    }
+
+    internal static List<string[]> ReadEndpoints()
+    {
+        string? path = Environment.GetEnvironmentVariable("AUDIO_DEVICES_FILE");
+        if (path == null || !File.Exists(path))
+            return new List<string[]>();
+        return File.ReadAllLines(path).Where(l => l.Length > 0).Select(l => l.Split('\t', 5)).ToList();
+    }
+}
+
+public class MMDevice : IDisposable
+{
+    public MMDevice(string id, string friendlyName)
+    {
+        ID = id;
+        FriendlyName = friendlyName;
+        AudioEndpointVolume = new AudioEndpointVolume(id);
+    }
+
+    public string ID { get; }
+    public string FriendlyName { get; }
+    public AudioEndpointVolume AudioEndpointVolume { get; }
+
+    public void Dispose()
+    {
+    }
+}
+
+public class AudioEndpointVolume
+{
+    private readonly string _deviceId;
+
+    public AudioEndpointVolume(string deviceId)
+    {
+        _deviceId = deviceId;
+    }
+
+    public float MasterVolumeLevelScalar
+    {
+        get
+        {
+            return float.Parse(MMDeviceEnumerator.ReadEndpoints().First(f => f[0] == _deviceId)[3], CultureInfo.InvariantCulture);
+        }
+        set
+        {
+            var endpoints = MMDeviceEnumerator.ReadEndpoints();
+            endpoints.First(f => f[0] == _deviceId)[3] = value.ToString(CultureInfo.InvariantCulture);
+            File.WriteAllLines(Environment.GetEnvironmentVariable("AUDIO_DEVICES_FILE")!, endpoints.Select(f => string.Join('\t', f)));
+        }
+    }
+}
