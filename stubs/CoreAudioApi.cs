@@ -33,12 +33,13 @@ public class MMDeviceEnumerator : IDisposable
     {
     }
 
+    internal static string? DevicesFile => Environment.GetEnvironmentVariable("AUDIO_DEVICES_FILE");
+
     internal static List<string[]> ReadEndpoints()
     {
-        string? path = Environment.GetEnvironmentVariable("AUDIO_DEVICES_FILE");
-        if (path == null || !File.Exists(path))
+        if (DevicesFile == null || !File.Exists(DevicesFile))
             return new List<string[]>();
-        return File.ReadAllLines(path).Where(l => l.Length > 0).Select(l => l.Split('\t', 5)).ToList();
+        return File.ReadAllLines(DevicesFile).Where(l => l.Length > 0).Select(l => l.Split('\t', 5)).ToList();
     }
 }
 
@@ -79,7 +80,7 @@ public class AudioEndpointVolume
         {
             var endpoints = MMDeviceEnumerator.ReadEndpoints();
             endpoints.First(f => f[0] == _deviceId)[3] = value.ToString(CultureInfo.InvariantCulture);
-            File.WriteAllLines(Environment.GetEnvironmentVariable("AUDIO_DEVICES_FILE")!, endpoints.Select(f => string.Join('\t', f)));
+            File.WriteAllLines(MMDeviceEnumerator.DevicesFile!, endpoints.Select(f => string.Join('\t', f)));
         }
     }
 }
