@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
@@ -52,6 +53,7 @@ public class ProgramTests : IDisposable
     public void SetThenGetGivesNewVolumeAndFileHoldsIt()
     {
         string id = ListedId(1);
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 
         var set = RunJson("set", id, "0.8");
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 public class Program
 {
@@ -23,7 +24,7 @@ public class Program
             case "set":
                 if (args.Length == 3)
                 {
-                    if (uint.TryParse(args[1], out uint setDeviceId) && float.TryParse(args[2], out float volumeToSet))
+                    if (uint.TryParse(args[1], out uint setDeviceId) && float.TryParse(args[2], CultureInfo.InvariantCulture, out float volumeToSet))
                     {
                         Console.WriteLine(Api.SetMicrophoneVolumeJSON(setDeviceId, volumeToSet));
                         return 0;
