@@ -24,8 +24,8 @@ public class MMDeviceEnumerator : IDisposable
     public List<MMDevice> EnumerateAudioEndPoints(DataFlow dataFlow, DeviceState stateMask)
     {
         return ReadEndpoints()
-            .Where(f => f[1] == dataFlow.ToString() && f[2] == stateMask.ToString())
-            .Select(f => new MMDevice(f[0], f[4]))
+            .Where(fields => fields[1] == dataFlow.ToString() && fields[2] == stateMask.ToString())
+            .Select(fields => new MMDevice(fields[0], fields[4]))
             .ToList();
     }
 
@@ -39,7 +39,7 @@ public class MMDeviceEnumerator : IDisposable
     {
         if (DevicesFile == null || !File.Exists(DevicesFile))
             return new List<string[]>();
-        return File.ReadAllLines(DevicesFile).Where(l => l.Length > 0).Select(l => l.Split('\t', 5)).ToList();
+        return File.ReadAllLines(DevicesFile).Where(line => line.Length > 0).Select(line => line.Split('\t', 5)).ToList();
     }
 }
 
@@ -74,13 +74,13 @@ public class AudioEndpointVolume
     {
         get
         {
-            return float.Parse(MMDeviceEnumerator.ReadEndpoints().First(f => f[0] == _deviceId)[3], CultureInfo.InvariantCulture);
+            return float.Parse(MMDeviceEnumerator.ReadEndpoints().First(fields => fields[0] == _deviceId)[3], CultureInfo.InvariantCulture);
         }
         set
         {
             var endpoints = MMDeviceEnumerator.ReadEndpoints();
-            endpoints.First(f => f[0] == _deviceId)[3] = value.ToString(CultureInfo.InvariantCulture);
-            File.WriteAllLines(MMDeviceEnumerator.DevicesFile!, endpoints.Select(f => string.Join('\t', f)));
+            endpoints.First(fields => fields[0] == _deviceId)[3] = value.ToString(CultureInfo.InvariantCulture);
+            File.WriteAllLines(MMDeviceEnumerator.DevicesFile!, endpoints.Select(fields => string.Join('\t', fields)));
         }
     }
 }
